@@ -18,6 +18,7 @@ public class Btn_Ad_Rect : MonoBehaviour
     {
         this.gameObject.SetActive(false);
         imageObj.enabled = false;
+        CheckAdRectId();
     }
 
     /// <summary>
@@ -120,6 +121,7 @@ public class Btn_Ad_Rect : MonoBehaviour
             {
                 Manager.Client.SendEventHit("successDL_adBanner", "success", "Btn_Ad_Rect", 1);
                 adLink = Encoding.UTF8.GetString(fileData);
+                this.gameObject.SetActive(true);
             }
         });
     }

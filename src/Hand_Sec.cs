@@ -142,11 +142,9 @@ public class Hand_Sec : MonoBehaviour
                 if (tmp_s - pre_s <= -30.0f)
                 {
                     tmp_m++;
-                    // The minute wraps only above 60, so 60 can be stored. The hour check below
-                    // compares 1 against pre_m.
-                    if (tmp_m > 60)
+                    if (tmp_m >= 60)
                     {
-                        tmp_m = 1;
+                        tmp_m = 0;
 
                         //1時間進めて判定
                         if (tmp_m - pre_m <= -30.0f)
@@ -163,8 +161,6 @@ public class Hand_Sec : MonoBehaviour
                 else if (tmp_s - pre_s >= 30.0f)
                 {
                     tmp_m--;
-                    // Going backward the minute wraps below 0 to 59, which is not symmetric with
-                    // the forward wrap at 60.
                     if (tmp_m < 0)
                     {
                         tmp_m = 59;
