@@ -80,7 +80,7 @@ public static class Scenes
     /// <summary>A script on an image object, with a Button whose onClick calls TAP on the script.</summary>
     static T BtnScript<T>(string NAME, Transform PARENT, float X, float Y, System.Action<T> TAP) where T : MonoBehaviour
     {
-        Button button = Btn(NAME, PARENT, X, Y, null, s => s.OnMouseDown());
+        Button button = Btn(NAME, PARENT, X, Y, null);
         T script = button.gameObject.AddComponent<T>();
         button.onClick.AddListener(() => TAP(script));
         return script;
@@ -99,13 +99,13 @@ public static class Scenes
         return kani;
     }
 
-    /// <summary>The answer popup and the tap sign (Controller_Question_Response), used in both scenes.</summary>
+    /// <summary>The answer popup and the tap sign on the canvas, and their controller
+    /// (Controller_Question_Response, on its own object), used in both scenes.</summary>
     static void ResponsePopup(Transform CANVAS)
     {
-        GameObject popup = Obj("Response_Popup", CANVAS);
-        var response = popup.AddComponent<Controller_Question_Response>();
+        var response = Obj("Response_Popup", null).AddComponent<Controller_Question_Response>();
 
-        GameObject r = Obj("Response", popup.transform, 0, 100);
+        GameObject r = Obj("Response", CANVAS, 0, 100);
         Img("face", r.transform, 0, 40).color = new Color(1, 1, 1, 0);
         Img("textFrame", r.transform, 0, -80).color = new Color(1, 1, 1, 0);
         Txt("text", r.transform, 0, -80);
@@ -115,7 +115,7 @@ public static class Scenes
         review.Sad = Sprite("face_sad");
         response.Response = r;
 
-        Image sign = Img("Sign_Tap", popup.transform, 0, 0, Sprite("sign_tap"));
+        Image sign = Img("Sign_Tap", CANVAS, 0, 0, Sprite("sign_tap"));
         sign.gameObject.AddComponent<Controller_Response_SignTap>().image_sign_1 = sign;
         response.Sign_Tap = sign.gameObject;
     }
@@ -301,10 +301,9 @@ public static class Scenes
         Txt("text", stop.transform);
 
         // ---- popups: the menu and the input panels
-        Obj("Popup", canvas).AddComponent<Controller_Popup>();
-        GameObject inputUI = Obj("InputUI", canvas);
-        inputUI.AddComponent<Controller_InputUI>();
-        GameObject whatTime = Img("WhatTimeXmin", inputUI.transform, 0, 0).gameObject;
+        Obj("Popup", null).AddComponent<Controller_Popup>();
+        Obj("InputUI", null).AddComponent<Controller_InputUI>();
+        GameObject whatTime = Img("WhatTimeXmin", canvas, 0, 0).gameObject;
         var cwhat = whatTime.AddComponent<Controller_WhatTimeXmin>();
         GameObject input = Img("Input_Min", whatTime.transform, 0, 80).gameObject;
         cwhat.Input_Min = input.AddComponent<TMP_InputField>();
@@ -477,7 +476,7 @@ public static class Scenes
         Background();
 
         Transform canvas = Obj("Canvas", null).transform;
-        Obj("QuestionClock", canvas).AddComponent<Controller_Question_Clock>();
+        Obj("QuestionClock", null).AddComponent<Controller_Question_Clock>();
 
         // ---- type menu
         GameObject qselect = Obj("QuestionSelect", canvas);
@@ -559,7 +558,7 @@ public static class Scenes
         ResponsePopup(canvas);
 
         // ---- after the panels: its Start hides them, so theirs must have run
-        var ui = Obj("UI_Clock_Question", canvas).AddComponent<UI_Clock_Question>();
+        var ui = Obj("UI_Clock_Question", null).AddComponent<UI_Clock_Question>();
         ui.QuestionSelect = qselect;
         ui.LevelSelect = lselect;
         ui.Question1 = q1;

@@ -238,6 +238,6 @@ namespace UnityEngine
     /// <summary>Plays no animation.</summary>
     public sealed class Animator : Behaviour
     {
-        public void SetTrigger(string name) { }
+        public void SetTrigger(string name) { Debug.Log("[anim] " + gameObject.name + " " + name); }
     }
 }
