@@ -230,6 +230,13 @@ public static class Commands
         if (clock != null)
         {
             sb.AppendLine(string.Format("clock: {0}:{1:00}:{2:00} ({3})", clock.now_h, clock.now_m, clock.now_s, clock.isClockMode ? "clock mode" : "free-set mode"));
+            var plate = (Controller_ClockPlate)UnityEngine.Object.FindObjectOfType(typeof(Controller_ClockPlate));
+            if (plate != null)
+            {
+                Image image = plate.GetComponent<Image>();
+                sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "clock plate: {0}, alpha {1:0.##}, scale {2:0.##}",
+                    image.sprite != null ? image.sprite.name : "-", image.color.a, plate.transform.localScale.x));
+            }
         }
         var qclock = (Controller_Question_Clock)UnityEngine.Object.FindObjectOfType(typeof(Controller_Question_Clock));
         if (qclock != null)
@@ -246,15 +253,30 @@ public static class Commands
         }
         if (hands.Count > 0) { sb.AppendLine("hands (dial marks 0-60): " + string.Join(", ", hands)); }
 
+        var howto = (Controller_Howto)UnityEngine.Object.FindObjectOfType(typeof(Controller_Howto));
+        if (howto != null)
+        {
+            // The pages sit side by side; the strip's x is (2 - page) * 750.
+            float x = howto.transform.Find("images").localPosition.x;
+            sb.AppendLine("how-to page: " + (2 - (int)Math.Round(x / 750f)) + " of 0-5" + (howto.isMoving ? " (sliding)" : ""));
+        }
+
         var sounds = (Manager_Sounds)UnityEngine.Object.FindObjectOfType(typeof(Manager_Sounds));
         if (sounds != null && sounds.isSaying) { sb.AppendLine("speaking the time"); }
 
         foreach (TextMeshProUGUI text in UnityEngine.Object.FindObjectsOfType<TextMeshProUGUI>())
         {
-            if (!text.enabled || string.IsNullOrEmpty(text.text)) { continue; }
+            if (!text.enabled || string.IsNullOrEmpty(text.text) || !OnScreen(text.transform)) { continue; }
             sb.AppendLine(Path(text.transform) + ": " + text.text.Replace("\n", " / "));
         }
         return sb.ToString();
+    }
+
+    /// <summary>Inside the 750 x 1334 canvas the scenes are laid out on (how-to pages slid aside are not).</summary>
+    static bool OnScreen(Transform T)
+    {
+        Vector3 p = T.position;
+        return Math.Abs(p.x) < 375f && Math.Abs(p.y) <= 667f;
     }
 
     static string Path(Transform T)
