@@ -535,9 +535,10 @@ public static class Scenes
         Img("hand_min_q3", plate3.transform).gameObject.AddComponent<Hand_Min_Question3>();
         Crab("Kani", q3.transform, -180, -420, true).AddComponent<Controller_Kani_Question3>().ScoreBoard = ScoreBoard(q3.transform);
 
-        // ---- quiz type 4: only its score board (the type menu offers 1 to 3)
+        // ---- quiz type 4: only its score board; the type menu offers 1 to 3, so it stays hidden
         GameObject q4 = Obj("Question4", canvas);
         q4.AddComponent<Controller_Kani_Question4>().ScoreBoard = ScoreBoard(q4.transform);
+        q4.SetActive(false);
 
         // ---- the icon of the chosen type, the reset button, close and back
         Image icon = Img("Icon_QType", canvas, -280, 560);

@@ -25,7 +25,7 @@ public class Btn_Close_Question : MonoBehaviour
         Manager_Sounds.Instance.stopVoice();
         Manager_Sounds.Instance.PlaySE(Manager_Sounds.SE.UI);
 
-        interstitial_count++;
+        interstitial_count = PlayerPrefs.GetInt("InterstitialCount") + 1; // UI_Clock_Question counts under the same key in this scene
         Debug.Log("Before:interstitial_count:" + interstitial_count + "/interstitial_interval:" + Manager_Game.Instance.interstitial_interval);
         // The ad appears on every interstitial_interval-th close; with 3 that is closes 3, 6 and
         // 9. An interval of zero makes the modulo throw DivideByZeroException.

@@ -64,6 +64,7 @@ public class Btn_Menu_RepeatSpeak : MonoBehaviour {
                 menu_0.color = new Color(0, 0, 0, 1);
                 button.interactable = true;
                 isActive = true;
+                Manager_Game.Instance.isEnableAutoRepeat = 1;
             } else {
                 image.color = new Color(0.3f, 0.3f, 0.3f, 1);
                 menu_0.color = new Color(0.4f, 0.4f, 0.4f, 1);

@@ -60,6 +60,8 @@ public class Controller_VoiceNode : MonoBehaviour
         if (Controller_Howto.Instance.isMoving) { return; }
         Manager_Sounds.Instance.PlaySE(2);
         Controller_UserVoiceList.Instance.Popup_Record.SetActive(true);
+        // Controller_Recording.Init (which sets its filename) runs only for a file already on disk.
+        Controller_Recording.Instance.filename = filename;
         Controller_Popup_Record.Instance.Init(num, filename);
     }
 }

@@ -148,7 +148,7 @@ namespace UnityEngine
     }
 
     /// <summary>Kept in PlayerPrefs.json under Application.persistentDataPath: read on first use (and
-    /// again after the path changes), written on Save.</summary>
+    /// again after the path changes), written on Save and on DeleteAll (which Unity keeps on quit).</summary>
     public static class PlayerPrefs
     {
         class Store
@@ -196,7 +196,7 @@ namespace UnityEngine
         public static string GetString(string key) { return GetString(key, string.Empty); }
         public static string GetString(string key, string defaultValue) { string v; return Data.strings.TryGetValue(key, out v) ? v : defaultValue; }
         public static bool HasKey(string key) { return Data.ints.ContainsKey(key) || Data.floats.ContainsKey(key) || Data.strings.ContainsKey(key); }
-        public static void DeleteAll() { store = new Store(); storePath = FilePath; }
+        public static void DeleteAll() { store = new Store(); storePath = FilePath; Save(); }
         public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(Data, Formatting.Indented)); }
     }
 
