@@ -270,6 +270,7 @@ public class Hand_Sec : MonoBehaviour
         {
             pre_m = now_m;
         }
+        pre_s = now_s;
     }
 
     void setClock()

@@ -168,11 +168,11 @@ public class HomeClockTest : GameTest
         Assert.Equal(new[] { hour, 55, 55 }, new[] { Clock.now_h, Clock.now_m, Clock.now_s });
         Run("drag hand_sec 59 0 10");
         Assert.Equal(new[] { hour, 56, 10 }, new[] { Clock.now_h, Clock.now_m, Clock.now_s });
-        Run("drag hand_sec 50");
-        Assert.Equal(new[] { hour, 55, 50 }, new[] { Clock.now_h, Clock.now_m, Clock.now_s });
+        Run("drag hand_min 0", "drag hand_sec 50");
+        Assert.Equal(new[] { hour, 59, 50 }, new[] { Clock.now_h, Clock.now_m, Clock.now_s });
 
         Run("click Kani", "wait 0.1");
-        Assert.Equal(English(hour, 55), Bubble("text_time_e").text);
+        Assert.Equal(English(hour, 59), Bubble("text_time_e").text);
 
         Run("click Btn_ClockMode");
         Assert.True(Clock.isClockMode);

@@ -3,6 +3,7 @@ using System.IO;
 using System.Text.RegularExpressions;
 using TMPro;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The question scene (issue 6): opened from the crab's menu, as a user does.</summary>
@@ -34,5 +35,140 @@ public class QuestionTest : GameTest
         for (int m = FROM + step; step > 0 ? m < TO : m > TO; m += step) { marks.Add((((m % 60) + 60) % 60).ToString()); }
         marks.Add((((TO % 60) + 60) % 60).ToString());
         Run("drag " + HAND + " " + string.Join(" ", marks));
+    }
+
+    /// <summary>The time a quiz clock's hands show, as minutes of a 12-hour day (12:00 is 720).</summary>
+    static int HandsTime(string PLATE)
+    {
+        float hour = (360f - GameObject.Find(PLATE + "/hand_hour_q1").transform.eulerAngles.z) % 360f;
+        float min = (360f - GameObject.Find(PLATE + "/hand_min_q1").transform.eulerAngles.z) % 360f;
+        int h = (int)(hour / 30f);
+        return (h == 0 ? 12 : h) * 60 + (int)System.Math.Round(min / 6f) % 60;
+    }
+
+    [Fact]
+    public void OpeningAsksForATypeAndCloseGoesHome()
+    {
+        OpenQuestions();
+        Assert.True(Manager_Game.Instance.isQuestion);
+        Assert.Equal(new Color(15f / 255f, 111f / 255f, 254f / 255f, 1f), Find<Image>("Canvas_Back/Background/SimpleBack").color);
+        Assert.Equal("Select \nquestion type\n(Tap a button)", Text("Canvas/QuestionSelect/Kani/TimeDisp/text_time_e"));
+        Assert.Null(GameObject.Find("Canvas/Question4"));
+
+        Run("click Btn_Qz_2", "click Btn_Lv_1", "wait 0.2", "click Kani", "click Kani");
+        Assert.True(Manager_Sounds.Instance.isSaying);
+        int before = Log.Count;
+        Run("click Btn_Close");
+        Assert.False(Manager_Sounds.Instance.isSaying);
+        List<string> closing = Log.GetRange(before, Log.Count - before);
+        Assert.Contains("[analytics] event Close_Question button Scene_Question 1", closing);
+        Assert.Contains("[ads] banner show", closing);
+        Assert.Equal(1, PlayerPrefs.GetInt("InterstitialCount"));
+        Run("wait 0.1");
+        Assert.False(Manager_Game.Instance.isQuestion);
+        Assert.Null(GameObject.Find("UI_Clock_Question"));
+        Assert.NotNull(GameObject.Find("Kani").GetComponent<Controller_Kani>());
+    }
+
+    [Fact]
+    public void Quiz1FourTimesOneRightScoresOnce()
+    {
+        OpenQuestions();
+        Run("click Btn_Qz_1", "click Btn_Lv_3", "wait 0.2", "click Kani", "click Kani", "wait 1");
+        int asked = HandsTime("Canvas/Question1/clock_plate");
+        string right = (asked / 60) + ":" + (asked % 60).ToString("00");
+        var texts = new HashSet<string>();
+        int rightBtn = -1;
+        for (int i = 0; i < 4; i++)
+        {
+            string t = Text("Canvas/Question1/Btn_Answer_" + i + "/text");
+            Assert.Matches(@"^\d{1,2}:\d\d$", t);
+            Assert.DoesNotMatch(@":[0-5]0$", t);
+            texts.Add(t);
+            if (t == right) { rightBtn = i; }
+        }
+        Assert.Equal(4, texts.Count);
+        Assert.NotEqual(-1, rightBtn);
+
+        Run("click Btn_Answer_" + rightBtn, "click Btn_Answer_" + rightBtn);
+        Assert.Equal("1/1", Board(1));
+        Assert.Equal("Great!\n(Tap here to\n next question)", Text("Canvas/Question1/Kani/TimeDisp/text_time_e"));
+        Assert.Contains("[audio] voice_eng_great", Log);
+        for (int i = 0; i < 4; i++) { Assert.Equal(i == rightBtn, GameObject.Find("Canvas/Question1/Btn_Answer_" + i) != null); }
+
+        // the next question, answered wrong: the answer is shown and only its button stays
+        Run("click Kani", "wait 1");
+        asked = HandsTime("Canvas/Question1/clock_plate");
+        right = (asked / 60) + ":" + (asked % 60).ToString("00");
+        int wrongBtn = Text("Canvas/Question1/Btn_Answer_0/text") == right ? 1 : 0;
+        Run("click Btn_Answer_" + wrongBtn);
+        Assert.Equal("1/2", Board(1));
+        Assert.Equal("Answer is " + right + "\n(Tap here to\n next question)", Text("Canvas/Question1/Kani/TimeDisp/text_time_e"));
+        Assert.Null(GameObject.Find("Canvas/Question1/Btn_Answer_" + wrongBtn));
+    }
+
+    [Fact]
+    public void Quiz2HandsSetRightScoreAndThreeMissesShowTheHintInJapanese()
+    {
+        Language("ja-JP");
+        OpenQuestions();
+        Run("click Btn_Qz_2", "click Btn_Lv_1", "wait 0.2", "click Kani", "click Kani");
+        var clock = Controller_Question_Clock.Instance;
+        int hour = clock.qHour;
+        Assert.Equal("<color=red>" + hour + "じ 0ふん</color>\nはりを あわせたら\nここをタップ！", Text("Canvas/Question2/Kani/TimeDisp/text_time"));
+        Assert.Contains("[audio] voice_hour_" + hour, Log);
+
+        Run("click Kani", "click Kani", "click Kani", "click Kani", "click Kani");   // three misses (10:10 is never asked at level 1)
+        Assert.Equal("0/3", Board(2));
+        Run("click Kani");
+        Image hint = Find<Image>("Canvas/Question2/clock_plate/hand_min_hint");
+        Assert.True(hint.enabled);
+        Assert.Equal(0f, hint.transform.eulerAngles.z % 360f, 2);
+
+        DragMinutes("hand_min_q2", 610, 610 + ((hour * 60 - 610) % 720 + 720) % 720);
+        Run("click Kani");
+        Assert.Equal("1/4", Board(2));
+        Assert.Contains("[anim] Kani Glad", Log);
+        Assert.NotEqual(hour, clock.qHour);
+        Assert.False(hint.enabled);
+    }
+
+    /// <summary>Reads "What time is X minutes after/before H:MM ?" and gives the answer without
+    /// folding the hour, as the check wants it (12:50 + 30 is 13:20).</summary>
+    int AskedQuiz3(string EXPECTED)
+    {
+        string text = Text("Canvas/Question3/Kani/TimeDisp/text_time_e");
+        Match m = Regex.Match(text, @"<color=red>(\d+) minutes</color>\n<color=\w+>(after|before)</color> (\d+):(\d\d) \?");
+        Assert.True(m.Success, text);
+        Assert.Equal(EXPECTED, m.Groups[1].Value + " " + m.Groups[2].Value + " " + m.Groups[3].Value + ":" + m.Groups[4].Value);
+        return int.Parse(m.Groups[3].Value) * 60 + int.Parse(m.Groups[4].Value);
+    }
+
+    [Fact]
+    public void Quiz3CarriesTheHourOver12EitherWay()
+    {
+        OpenQuestions();
+        Run("click Btn_Qz_3");
+        Random.InitState(31);
+        Run("click Btn_Lv_2", "wait 0.2", "click Kani", "click Kani", "click Kani");
+        int start = AskedQuiz3("26 after 12:50");
+        Assert.Equal(12 * 60 + 50, Controller_Question_Clock.Instance.now_h * 60 + Controller_Question_Clock.Instance.now_m);
+        Run("click Kani");
+        Assert.Equal("Try a bit more\n(Tap here to retry)", Text("Canvas/Question3/Kani/TimeDisp/text_time_e"));
+        Run("click Kani");
+        DragMinutes("hand_min_q3", start, start + 26);
+        Assert.Equal(13, Controller_Question_Clock.Instance.now_h);
+        Run("click Kani");
+        Assert.Equal("1/2", Board(3));
+        Assert.Equal("Great!\n(Tap here to\n next question)", Text("Canvas/Question3/Kani/TimeDisp/text_time_e"));
+
+        Run("click Btn_UpLayer");
+        Random.InitState(35);
+        Run("click Btn_Lv_2", "wait 0.2");
+        start = AskedQuiz3("14 before 1:10");
+        DragMinutes("hand_min_q3", start, start - 14);
+        Assert.Equal(0, Controller_Question_Clock.Instance.now_h);
+        Run("click Kani");
+        Assert.Equal("2/3", Board(3));
     }
 }
