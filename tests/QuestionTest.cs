@@ -171,4 +171,69 @@ public class QuestionTest : GameTest
         Run("click Kani");
         Assert.Equal("2/3", Board(3));
     }
+
+    [Fact]
+    public void RecordsAreSavedAfterEachAnswerAndTheRunningOneResets()
+    {
+        OpenQuestions();
+        Run("click Btn_Qz_1", "click Btn_Lv_1", "wait 0.2", "click Kani", "click Kani", "click Btn_Answer_0");
+        string board = Board(1);
+        Assert.Equal(1, ES3.Load<int[,,]>("ScoreRecord")[0, 0, 1]);
+
+        Restart();
+        Run("hold Kani", "tap menu2", "wait 1", "click Btn_Qz_1", "click Btn_Lv_1");
+        Assert.Equal(board, Board(1));
+        Manager_Game.Instance.ScoreRecord[1, 2, 0] = 5;
+        Run("click Btn_DeleteScore");
+        Assert.Equal("Reset the record of\n\"What time is it now?\"\nEASY?", Text("Canvas/Popup_CheckResetRecord/Txt_Message"));
+        Run("click Btn_Yes");
+        Assert.Null(GameObject.Find("Canvas/Popup_CheckResetRecord"));
+        Assert.Equal("0/0", Board(1));
+        int[,,] saved = ES3.Load<int[,,]>("ScoreRecord");
+        Assert.Equal(0, saved[0, 0, 1]);
+        Assert.Equal(5, saved[1, 2, 0]);
+    }
+
+    [Fact]
+    public void CountStartsOverAfter100AndTheTypeMenuResetsEveryRecord()
+    {
+        OpenQuestions();
+        Manager_Game.Instance.ScoreRecord[0, 0, 0] = 80;
+        Manager_Game.Instance.ScoreRecord[0, 0, 1] = 100;
+        Manager_Game.Instance.ScoreRecord[2, 1, 0] = 3;
+        Run("click Btn_Qz_1", "click Btn_Lv_1");
+        Assert.Equal("80/100", Board(1));
+        Run("wait 0.2", "click Btn_Answer_0");
+        Assert.Matches("^[01]/1$", Board(1));
+
+        Run("click Btn_UpLayer", "click Btn_UpLayer", "click Btn_DeleteScore");
+        Assert.Equal("Reset\nall records?", Text("Canvas/Popup_CheckResetRecord/Txt_Message"));
+        Run("click Btn_Yes");
+        foreach (int value in ES3.Load<int[,,]>("ScoreRecord")) { Assert.Equal(0, value); }
+    }
+
+    [Fact]
+    public void BackGoesToTheLevelMenuWithHandsAndHintsPutBackThenToTheTypeMenu()
+    {
+        Language("ja-JP");
+        OpenQuestions();
+        Run("click Btn_Qz_3", "click Btn_Lv_2", "wait 0.2", "click Kani", "click Kani", "click Kani");
+        Assert.Equal("ふつう", Text("Canvas/Btn_UpLayer/Txt_Level"));
+        Run("click Kani", "click Kani", "click Kani", "click Kani", "click Kani", "click Kani");   // three misses, then the hint
+        Image hint = Find<Image>("Canvas/Question3/clock_plate/hand_min_hint_q3");
+        Assert.True(hint.enabled);
+
+        Run("click Btn_UpLayer");
+        Assert.NotNull(GameObject.Find("Canvas/LevelSelect"));
+        Assert.Null(GameObject.Find("Canvas/Question3"));
+        Assert.False(hint.enabled);
+        Assert.Equal(10 * 60 + 10, Controller_Question_Clock.Instance.now_h * 60 + Controller_Question_Clock.Instance.now_m);
+        Assert.Equal(string.Empty, Text("Canvas/Btn_UpLayer/Txt_Level"));
+        Assert.Equal(0, PlayerPrefs.GetInt("InterstitialCount"));
+
+        Run("click Btn_UpLayer");
+        Assert.NotNull(GameObject.Find("Canvas/QuestionSelect"));
+        Assert.Null(GameObject.Find("Canvas/Btn_UpLayer"));
+        Assert.Equal(1, PlayerPrefs.GetInt("InterstitialCount"));
+    }
 }
