@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Text.RegularExpressions;
 using TMPro;
 using UnityEngine;
@@ -37,13 +36,13 @@ public class QuestionTest : GameTest
         Run("drag " + HAND + " " + string.Join(" ", marks));
     }
 
-    /// <summary>The time a quiz clock's hands show, as minutes of a 12-hour day (12:00 is 720).</summary>
+    /// <summary>The time a quiz clock's hands show, as minutes of a 12-hour day (12:00 is 720);
+    /// the hour hand stands at whole degrees (30 an hour, 1 every two minutes).</summary>
     static int HandsTime(string PLATE)
     {
-        float hour = (360f - GameObject.Find(PLATE + "/hand_hour_q1").transform.eulerAngles.z) % 360f;
-        float min = (360f - GameObject.Find(PLATE + "/hand_min_q1").transform.eulerAngles.z) % 360f;
-        int h = (int)(hour / 30f);
-        return (h == 0 ? 12 : h) * 60 + (int)System.Math.Round(min / 6f) % 60;
+        int hour = (int)System.Math.Round(360f - GameObject.Find(PLATE + "/hand_hour_q1").transform.eulerAngles.z) % 360;
+        int min = (int)System.Math.Round((360f - GameObject.Find(PLATE + "/hand_min_q1").transform.eulerAngles.z) / 6f) % 60;
+        return (hour < 30 ? 12 : hour / 30) * 60 + min;
     }
 
     [Fact]
