@@ -83,6 +83,7 @@ public class Controller_Kani_Question2 : MonoBehaviour
 		this.level = UI_Clock_Question.Instance.QuestionLevel;
 		this.score = Manager_Game.Instance.ScoreRecord[this.questionType - 1, this.level - 1, 0];
 		this.curQuestion = Manager_Game.Instance.ScoreRecord[this.questionType - 1, this.level - 1, 1];
+		this.curMiss = 0;
 		this.ScoreBoard.GetComponent<Controller_Score_Question>().SetScore(this.score, this.curQuestion);
 		base.StartCoroutine(this.DeleyStart());
 	}

@@ -92,6 +92,7 @@ public class Controller_Kani_Question3 : MonoBehaviour
         // score and slot 1 is the number of questions asked. level must be 1..3.
         score = Manager_Game.Instance.ScoreRecord[questionType - 1, (level - 1), 0];
         curQuestion = Manager_Game.Instance.ScoreRecord[questionType - 1, (level - 1), 1];
+        curMiss = 0;
 
         ScoreBoard.GetComponent<Controller_Score_Question>().SetScore(score, curQuestion);
 
@@ -320,7 +321,7 @@ public class Controller_Kani_Question3 : MonoBehaviour
 
                 // The question hands and the hint base are set only when there are no pending
                 // misses, so a retry after a miss leaves them where they are. curMiss goes back to
-                // zero only on a right answer.
+                // zero on a right answer and on a new start.
                 if (curMiss == 0)
                 {
                     //products Hand
