@@ -221,18 +221,15 @@ public class Manager_Sounds : MonoBehaviour
     /// </summary>
     public void sayTimeQuestion(string STATUS)
     {
-        if (STATUS == "stop")
-        {
-            stopSaying();
-            return;
-        }
-        List<int> parts = new List<int>();
-        parts.Add(N_HOUR + hour12(Controller_Question_Clock.Instance.qHour));
-        parts.Add(N_MIN + Controller_Question_Clock.Instance.qMin);
-        say(parts, true, false);
+        sayQuestion(STATUS, true);
     }
 
     public void sayTimeQuestion_Eng(string STATUS)
+    {
+        sayQuestion(STATUS, false);
+    }
+
+    void sayQuestion(string STATUS, bool isJapanese)
     {
         if (STATUS == "stop")
         {
@@ -242,7 +239,7 @@ public class Manager_Sounds : MonoBehaviour
         List<int> parts = new List<int>();
         parts.Add(N_HOUR + hour12(Controller_Question_Clock.Instance.qHour));
         parts.Add(N_MIN + Controller_Question_Clock.Instance.qMin);
-        say(parts, false, false);
+        say(parts, isJapanese, false);
     }
 
     // Same rule as Controller_Kani.showTime: 12..23 is pm, 0 and 24 are 12 am.

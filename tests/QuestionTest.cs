@@ -231,9 +231,9 @@ public class QuestionTest : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt("InterstitialCount"));
 
         // The misses left behind don't carry over: the next question's hands show its time.
-        Random.InitState(35);
         Run("click Btn_Lv_2", "wait 0.2");
-        Assert.Equal(1 * 60 + 10, Controller_Question_Clock.Instance.now_h * 60 + Controller_Question_Clock.Instance.now_m);
+        Controller_Question_Clock clock = Controller_Question_Clock.Instance;
+        Assert.Equal(clock.qHour * 60 + clock.qMin, clock.now_h * 60 + clock.now_m);
         Run("click Btn_UpLayer", "click Btn_UpLayer");
         Assert.NotNull(GameObject.Find("Canvas/QuestionSelect"));
         Assert.Null(GameObject.Find("Canvas/Btn_UpLayer"));
