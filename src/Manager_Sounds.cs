@@ -113,6 +113,10 @@ public class Manager_Sounds : MonoBehaviour
             isNeedCloseMsg = 0;
         }
         isUsrVoiceActive = PlayerPrefs.GetInt("isUsrVoiceActive") == 1 ? 1 : 0;
+        // Same mapping as Btn_Settings_Speak_Interval.OnMouseDown: 0 is 30, 1 is 60, 2 is 120, 3 is 300.
+        int[] intervalSec = { 30, 60, 120, 300 };
+        int intervalNum = PlayerPrefs.GetInt("Settings_SpeakIntervalNum");
+        Manager_Game.Instance.RepeatIntervalSec = intervalNum >= 0 && intervalNum < intervalSec.Length ? intervalSec[intervalNum] : 30;
 
         bgmSource.clip = bgm;
         bgmSource.loop = true;

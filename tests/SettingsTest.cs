@@ -96,6 +96,7 @@ public class SettingsTest : GameTest
 
         Restart();
         Assert.Equal(0f, Manager_Sounds.Instance.volume.BGM);
+        Assert.Equal(300, Manager_Game.Instance.RepeatIntervalSec);
         Run("click Kani", "click Btn_Howto", "wait 0.1");
         Assert.Equal(new[] { 0f, 0f, 0f, 1f, 0f, 0f, 0f, 1f, 1f }, new[] { "Sign_BGM_Switch", "Sign_SpeakNow", "Sign_SpeakClose",
             "Sign_SpeakRepeat", "Sign_0", "Sign_1", "Sign_2", "Sign_3", "Sign_UserVoice" }.Select(Alpha));
