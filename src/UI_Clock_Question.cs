@@ -127,6 +127,7 @@ public class UI_Clock_Question : MonoBehaviour {
 		Question3.SetActive(false);
 
 		Btn_UpLayer.SetActive(false);
+		Btn_DeleteScore.SetActive(true);
 		Controller_Kani_QuestionSelect.Instance.Speak();
 	}
 
@@ -148,6 +149,7 @@ public class UI_Clock_Question : MonoBehaviour {
 		Question3.SetActive(false);
 
 		Btn_UpLayer.SetActive(true);
+		Btn_DeleteScore.SetActive(false);
         if (Manager_Game.Instance.IsDeviceLanguage() == "Japanese")
         {
             Btn_Lv_1.text = "かんたん";
@@ -172,6 +174,7 @@ public class UI_Clock_Question : MonoBehaviour {
 
 		QuestionSelect.SetActive(false);
 		LevelSelect.SetActive(false);
+		Btn_DeleteScore.SetActive(true);
 		Btn_UpLayer_Question.Instance.SetLevel(curLayer,QuestionLevel);
 
 		switch(QuestionType){

@@ -180,7 +180,9 @@ public class QuestionTest : GameTest
         Assert.Equal(1, ES3.Load<int[,,]>("ScoreRecord")[0, 0, 1]);
 
         Restart();
-        Run("hold Kani", "tap menu2", "wait 1", "click Btn_Qz_1", "click Btn_Lv_1");
+        Run("hold Kani", "tap menu2", "wait 1", "click Btn_Qz_1");
+        Assert.Null(GameObject.Find("Canvas/Btn_DeleteScore"));
+        Run("click Btn_Lv_1");
         Assert.Equal(board, Board(1));
         Manager_Game.Instance.ScoreRecord[1, 2, 0] = 5;
         Run("click Btn_DeleteScore");
