@@ -136,5 +136,9 @@ public class AdsTest : GameTest
         Run("hold Kani", "tap menu2", "wait 1", "click Btn_Close", "wait 1");
         Assert.Equal(2, Count("[rate] ShouldPromptForRating -> false"));
         Assert.DoesNotContain("[rate] PromptIfNetworkAvailable", Log);
+
+        UniRate.Instance.isPromptDue = true;
+        Run("click Btn_Howto", "wait 0.1", "click Btn_Howto_Close");
+        Assert.Equal(1, Count("[rate] PromptIfNetworkAvailable"));
     }
 }

@@ -157,9 +157,11 @@ public class SettingsTest : GameTest
             Run("wait 3.2");
             Assert.Equal("btn_play_play", popup.image_BtnPlay.sprite.name);
 
-            // A second recording, at half the volume, replaces the first.
-            Run("type RecordVolume 0.5", "click Btn_Record", "wait 3.5");
+            // A second, shorter recording at half the volume replaces the first and is the one played.
+            Run("type RecordVolume 0.5", "click Btn_Record", "wait 1", "click Btn_Record", "wait 0.5");
             Assert.Equal(0.25f, FirstSample(file), 2);
+            Run("click Btn_PlayRecorded");
+            Assert.InRange(Controller_Recording.Instance.currentAsrc.clip.length, 0.9f, 1.1f);
 
             Restart();
             Run("click Kani", "click Btn_Howto", "click VoiceNode_3");

@@ -71,16 +71,16 @@ namespace UnityEngine.UI
         public DropdownEvent onValueChanged = new DropdownEvent();
         int m_Value;
 
-        /// <summary>Clamped to the options; a change invokes onValueChanged.</summary>
+        /// <summary>A value other than the current one is clamped to the options, stored and handed to
+        /// onValueChanged.</summary>
         public int value
         {
             get { return m_Value; }
             set
             {
-                int v = System.Math.Clamp(value, 0, System.Math.Max(0, options.Count - 1));
-                if (v == m_Value) { return; }
-                m_Value = v;
-                onValueChanged.Invoke(v);
+                if (value == m_Value) { return; }
+                m_Value = System.Math.Clamp(value, 0, System.Math.Max(0, options.Count - 1));
+                onValueChanged.Invoke(m_Value);
             }
         }
     }
