@@ -50,8 +50,8 @@ public static class Commands
                     Act(words[1], go => Host.Click(go));
                     break;
                 case "tap":
-                    Need(words, 2);
-                    Act(words[1], go => EasyTouch.RaiseSimpleTap(GestureOn(go, go.transform.position)));
+                    if (words.Length < 2) { EasyTouch.RaiseSimpleTap(new Gesture()); }   // on empty screen: no UI element picked
+                    else { Act(words[1], go => EasyTouch.RaiseSimpleTap(GestureOn(go, go.transform.position))); }
                     Frames(2);
                     break;
                 case "hold":

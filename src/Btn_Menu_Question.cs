@@ -114,7 +114,7 @@ public class Btn_Menu_Question : MonoBehaviour
     {
         if (!isActive) return;
 
-        if (gesture.pickedUIElement.name != "menu2") return;
+        if (gesture.pickedUIElement == null || gesture.pickedUIElement.name != "menu2") return;
 
         SA.Analytics.Google.Manager.Client.SendEventHit("Menu_Question", "button", "Scene_Home", 1);
         Manager_Sounds.Instance.PlaySE(Manager_Sounds.SE.UI_2);

@@ -130,7 +130,7 @@ public class Btn_Menu_RepeatSpeak : MonoBehaviour {
         if(isActive != true) {
             return;
         }
-        if (gesture.pickedUIElement.name != "menu0") {
+        if (gesture.pickedUIElement == null || gesture.pickedUIElement.name != "menu0") {
             return;
         }
         

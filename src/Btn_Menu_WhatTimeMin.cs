@@ -81,7 +81,7 @@ public class Btn_Menu_WhatTimeMin : MonoBehaviour {
         if(isActive != true) {
             return;
         }
-        if (gesture.pickedUIElement.name != "menu1") {
+        if (gesture.pickedUIElement == null || gesture.pickedUIElement.name != "menu1") {
             return;
         }
 

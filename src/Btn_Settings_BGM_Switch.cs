@@ -66,6 +66,7 @@ public class Btn_Settings_BGM_Switch : MonoBehaviour {
             Manager_Sounds.Instance.volume.BGM = 1.0f;
             image.color = new Color(1, 1, 1, 1);
         }
+        Manager_Sounds.Instance.isBGM = isBGM;
         PlayerPrefs.SetInt("isBGM", isBGM);
         PlayerPrefs.Save();
     }

@@ -26,6 +26,7 @@ public class Btn_StopRepeat : MonoBehaviour {
     TextMeshProUGUI UI_text;
 
     void Awake() {
+        instance = this;
         UI_text = transform.Find("text").gameObject.GetComponent<TextMeshProUGUI>();
     }
 

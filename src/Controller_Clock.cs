@@ -33,8 +33,7 @@ public class Controller_Clock : MonoBehaviour {
     public bool isClockMode = true;
 
     /// <summary>
-    /// One iterator is created in Start and reused, so stopping and starting again resumes the same
-    /// loop instead of starting a new one.
+    /// The running loop, so stopRepeatSpeak can stop it. Each setRepeatSpeak starts a new one.
     /// </summary>
     IEnumerator coroutine_AutoRepeat;
 
@@ -71,14 +70,14 @@ public class Controller_Clock : MonoBehaviour {
 
         Manager_Game.Instance.isAutoRepeat = true;
         
+        coroutine_AutoRepeat = AutoRepeatLoop();
         StartCoroutine(coroutine_AutoRepeat);
 
     }
 
     IEnumerator AutoRepeatLoop()
     {
-        // isEnableAutoRepeat is checked only between waits; once it is not 1 the loop ends and the
-        // iterator cannot be restarted.
+        // isEnableAutoRepeat is checked only between waits; once it is not 1 the loop ends.
         while (Manager_Game.Instance.isEnableAutoRepeat == 1)
         { 
             yield return new WaitForSeconds(Manager_Game.Instance.RepeatIntervalSec);

@@ -398,6 +398,7 @@ public class Controller_Kani_Question1 : MonoBehaviour
         Debug.Log("questionType:" + questionType + ", level:" + lvl + ", curQuestion:" + curQuestion);
         
         Manager_Game.Instance.ScoreRecord[questionType-1,lvl-1,1] = curQuestion;
+        Manager_Game.Instance.ScoreRecord[questionType-1,lvl-1,0] = score;
 
 
         if (CorrectBtnNum == NUM)

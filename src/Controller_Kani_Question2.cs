@@ -268,6 +268,7 @@ public class Controller_Kani_Question2 : MonoBehaviour
 				this.curQuestion
 			}));
 			Manager_Game.Instance.ScoreRecord[this.questionType - 1, this.level - 1, 1] = this.curQuestion;
+			Manager_Game.Instance.ScoreRecord[this.questionType - 1, this.level - 1, 0] = this.score;
 			if (this.qHour == clockHour && this.qMin == Controller_Question_Clock.Instance.now_m)
 			{
 				SA.Analytics.Google.Manager.Client.SendEventHit(string.Concat(new object[]

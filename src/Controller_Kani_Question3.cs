@@ -356,6 +356,7 @@ public class Controller_Kani_Question3 : MonoBehaviour
                 // together with the score.
                 curQuestion++;
                 Manager_Game.Instance.ScoreRecord[questionType - 1, (level - 1), 1] = curQuestion;
+                Manager_Game.Instance.ScoreRecord[questionType - 1, (level - 1), 0] = score;
 
                 // The answer is right only when both the hour and the minute on the clock's
                 // current setting match exactly.

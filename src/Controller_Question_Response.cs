@@ -60,7 +60,8 @@ public class Controller_Question_Response : MonoBehaviour
     public void Show_SignTap(GameObject TARGET, float DELAY_TIME)
     {
        // DELAY_TIME is in seconds. The handle is kept so Close_SignTap can cancel a show still
-       // waiting.
+       // waiting; a show still waiting from an earlier call is cancelled here.
+       if (C_Show != null) { StopCoroutine(C_Show); }
        C_Show = StartCoroutine(StartShow(TARGET, DELAY_TIME));
     }
     IEnumerator StartShow(GameObject TARGET, float DELAY_TIME)

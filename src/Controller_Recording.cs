@@ -87,8 +87,9 @@ public class Controller_Recording : MonoBehaviour
             // 1.5/3*100 = 50. The % 60 has no effect under 60 s.
             HealthBarSheartsSlider.Instance.currentHp = 100f - (str / maxRecSec) * 100;
 
-            // Past the limit, MicStartStop stops and saves, then the bar and timer are reset.
-            if (MicTime > maxRecSec)
+            // Past the limit, and once the how-to is still (MicStartStop ignores it while moving),
+            // MicStartStop stops and saves, then the bar and timer are reset.
+            if (MicTime > maxRecSec && !Controller_Howto.Instance.isMoving)
             {
                 //録音停止！
                 MicStartStop();

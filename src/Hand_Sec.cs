@@ -80,7 +80,7 @@ public class Hand_Sec : MonoBehaviour
         {
             isMoving = true;
             image.sprite = pDown;
-            Hand_Min.Instance.setRaycastTarget(true);
+            Hand_Min.Instance.setRaycastTarget(false);
         }
     }
     //指ドラッグ
@@ -150,9 +150,9 @@ public class Hand_Sec : MonoBehaviour
                         if (tmp_m - pre_m <= -30.0f)
                         {//時間を加算する処理
                             tmp_h++;
-                            if (tmp_h > 24)
+                            if (tmp_h > 23)
                             {
-                                tmp_h = 1;
+                                tmp_h = 0;
                             }
                         }
                     }

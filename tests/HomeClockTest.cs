@@ -173,6 +173,9 @@ public class HomeClockTest : GameTest
 
         Run("click Kani", "wait 0.1");
         Assert.Equal(English(hour, 59), Bubble("text_time_e").text);
+        Clock.now_h = 23;
+        Run("wait 0.1", "drag hand_sec 59 0 5");
+        Assert.Equal(new[] { 0, 0, 5 }, new[] { Clock.now_h, Clock.now_m, Clock.now_s });
 
         Run("click Btn_ClockMode");
         Assert.True(Clock.isClockMode);

@@ -123,7 +123,8 @@ public class HomeMenuTest : GameTest
         Restart();
         Run("click Kani");
 
-        Run("hold Kani");
+        Run("hold Kani", "tap");   // a tap on empty screen leaves the menu as it is
+        Assert.NotNull(GameObject.Find("Menu"));
         Assert.True(Find<Button>("Btn_Menu_RepeatSpeak").interactable);
         int told = Tellings();
         Run("tap menu0");

@@ -199,13 +199,26 @@ public class QuestionTest : GameTest
     public void CountStartsOverAfter100AndTheTypeMenuResetsEveryRecord()
     {
         OpenQuestions();
-        Manager_Game.Instance.ScoreRecord[0, 0, 0] = 80;
-        Manager_Game.Instance.ScoreRecord[0, 0, 1] = 100;
+        for (int quiz = 0; quiz < 3; quiz++)
+        {
+            Manager_Game.Instance.ScoreRecord[quiz, 0, 0] = 80;
+            Manager_Game.Instance.ScoreRecord[quiz, 0, 1] = 100;
+        }
         Manager_Game.Instance.ScoreRecord[2, 1, 0] = 3;
         Run("click Btn_Qz_1", "click Btn_Lv_1");
         Assert.Equal("80/100", Board(1));
-        Run("wait 0.2", "click Btn_Answer_0");
-        Assert.Matches("^[01]/1$", Board(1));
+        Run("wait 1");
+        int asked = HandsTime("Canvas/Question1/clock_plate");
+        Run("click Btn_Answer_" + (Text("Canvas/Question1/Btn_Answer_0/text") == (asked / 60) + ":" + (asked % 60).ToString("00") ? 1 : 0));
+        Assert.Equal("0/1", Board(1));
+
+        // a miss in quiz 2 (10:10 is never asked at level 1) and in quiz 3 (the hands still show the start)
+        Run("click Btn_UpLayer", "click Btn_UpLayer", "click Btn_Qz_2", "click Btn_Lv_1", "wait 0.2", "click Kani");
+        Assert.Equal("0/1", Board(2));
+        Run("click Btn_UpLayer", "click Btn_UpLayer", "click Btn_Qz_3", "click Btn_Lv_1", "wait 0.2", "click Kani");
+        Assert.Equal("0/1", Board(3));
+        int[,,] stored = ES3.Load<int[,,]>("ScoreRecord");
+        Assert.Equal(new[] { 0, 0, 0 }, new[] { stored[0, 0, 0], stored[1, 0, 0], stored[2, 0, 0] });
 
         Run("click Btn_UpLayer", "click Btn_UpLayer", "click Btn_DeleteScore");
         Assert.Equal("Reset\nall records?", Text("Canvas/Popup_CheckResetRecord/Txt_Message"));
