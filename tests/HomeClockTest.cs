@@ -7,8 +7,8 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 4, jobs 1 to 6: the live clock, the crab telling the time, Btn_Lang, the tips, free-set
-/// mode and Btn_ClockScale.
+/// The home clock: the live clock, the crab telling the time, Btn_Lang, the tips, free-set mode
+/// and Btn_ClockScale.
 /// </summary>
 public class HomeClockTest : GameTest
 {

@@ -5,7 +5,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 4, jobs 7 to 11: Btn_ScalePlate, sky and scenery, the crab's menu, auto repeat and
+/// The home menu: Btn_ScalePlate, sky and scenery, the crab's menu, auto repeat and
 /// "what time X minutes after/before".
 /// </summary>
 public class HomeMenuTest : GameTest

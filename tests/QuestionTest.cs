@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The question scene (issue 6): opened from the crab's menu, as a user does.</summary>
+/// <summary>The question scene: opened from the crab's menu, as a user does.</summary>
 public class QuestionTest : GameTest
 {
     void OpenQuestions()

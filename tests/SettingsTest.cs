@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// Issue 5: the how-to, the settings switches, the debug switches, recording and the child's voice.
+/// The how-to, the settings switches, the debug switches, recording and the child's voice.
 /// </summary>
 public class SettingsTest : GameTest
 {
