@@ -28,7 +28,7 @@ public class Btn_Lang : MonoBehaviour
         {
             return;
         }
-        Manager_Sounds.Instance.PlaySE(2);
+        Manager_Sounds.Instance.PlaySE(Manager_Sounds.SE.UI);
 
         if (Manager_Game.Instance.sndLanguage == "Japanese")
         {

@@ -138,7 +138,7 @@ public class Btn_Menu_RepeatSpeak : MonoBehaviour {
 
         // After starting the repeat, this entry and the clock-mode button go gray. setDisplay
         // lights this entry again only when no repeat runs.
-        Manager_Sounds.Instance.PlaySE(2);
+        Manager_Sounds.Instance.PlaySE(Manager_Sounds.SE.UI);
         Controller_Clock.Instance.setRepeatSpeak();
         Btn_ClockMode.Instance.setGray();
         setGray();

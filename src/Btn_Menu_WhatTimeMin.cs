@@ -87,7 +87,7 @@ public class Btn_Menu_WhatTimeMin : MonoBehaviour {
 
         SA.Analytics.Google.Manager.Client.SendEventHit("Menu_WhatTimeXmin", "button", "Scene_Home", 1, false);
 
-        Manager_Sounds.Instance.PlaySE(2);
+        Manager_Sounds.Instance.PlaySE(Manager_Sounds.SE.UI);
         Controller_Popup.Instance.Open("WhatTimeXmin");
         Menu.SetActive(false);
     }

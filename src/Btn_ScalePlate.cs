@@ -47,7 +47,7 @@ public class Btn_ScalePlate : MonoBehaviour {
     
         SA.Analytics.Google.Manager.Client.SendEventHit("ScalePlate", "button", "Scene_Home", 1, false);
 
-        Manager_Sounds.Instance.PlaySE(2);
+        Manager_Sounds.Instance.PlaySE(Manager_Sounds.SE.UI);
 
         if(isMax) {
             image.sprite = pMin;

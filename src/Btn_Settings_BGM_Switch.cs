@@ -53,7 +53,7 @@ public class Btn_Settings_BGM_Switch : MonoBehaviour {
     }
 
     public void OnMouseDown() {
-        Manager_Sounds.Instance.PlaySE(2);
+        Manager_Sounds.Instance.PlaySE(Manager_Sounds.SE.UI);
 
         if (isBGM == 1) {
             SA.Analytics.Google.Manager.Client.SendEventHit("BGM_OFF", "button", "Settings", 0, false);

@@ -10,7 +10,7 @@ public class Btn_Settings_Debug_DeletePrefs : MonoBehaviour {
     /// </summary>
     public void OnMouseDown() {
 
-        Manager_Sounds.Instance.PlaySE(2);
+        Manager_Sounds.Instance.PlaySE(Manager_Sounds.SE.UI);
 
         SA.Analytics.Google.Manager.Client.SendEventHit("Debug_DeletePrefs", "button", "Settings", 1, false);
         PlayerPrefs.DeleteAll();

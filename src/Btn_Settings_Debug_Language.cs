@@ -16,7 +16,7 @@ public class Btn_Settings_Debug_Language : MonoBehaviour {
 
     public void OnMouseDown() {
 
-        Manager_Sounds.Instance.PlaySE(2);
+        Manager_Sounds.Instance.PlaySE(Manager_Sounds.SE.UI);
 
         SA.Analytics.Google.Manager.Client.SendEventHit("Debug_Language", "button", "Settings", 1, false);    
         // Any value other than 1 flips to 1.

@@ -49,7 +49,7 @@ public class Btn_Settings_Speak_Close : MonoBehaviour {
     }
 
     public void OnMouseDown() {
-        Manager_Sounds.Instance.PlaySE(2);
+        Manager_Sounds.Instance.PlaySE(Manager_Sounds.SE.UI);
 
         // The live flag on Manager_Sounds decides the new state, not the stored key. The result is
         // then written back to the key.

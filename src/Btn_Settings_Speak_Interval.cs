@@ -52,7 +52,7 @@ public class Btn_Settings_Speak_Interval : MonoBehaviour {
     /// and 3.
     /// </summary>
     public void OnMouseDown(int NUM) {
-        Manager_Sounds.Instance.PlaySE(2);
+        Manager_Sounds.Instance.PlaySE(Manager_Sounds.SE.UI);
 
         for (int i = 0; i < image.Length; i++) {
             image[i].color = new Color(1, 1, 1, 0);

@@ -48,7 +48,7 @@ public class Btn_Settings_Speak_Repeat : MonoBehaviour {
     }
 
     public void OnMouseDown() {
-        Manager_Sounds.Instance.PlaySE(2);
+        Manager_Sounds.Instance.PlaySE(Manager_Sounds.SE.UI);
 
         if (Manager_Game.Instance.isEnableAutoRepeat == 1) {
 

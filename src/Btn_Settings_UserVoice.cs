@@ -42,7 +42,7 @@ public class Btn_Settings_UserVoice : MonoBehaviour {
     }
 
     public void OnMouseDown() {
-        Manager_Sounds.Instance.PlaySE(2);
+        Manager_Sounds.Instance.PlaySE(Manager_Sounds.SE.UI);
 
         // Reads and flips Manager_Sounds.isUsrVoiceActive, then saves it under the same key.
         if (Manager_Sounds.Instance.isUsrVoiceActive == 1) {

@@ -58,7 +58,7 @@ public class Controller_VoiceNode : MonoBehaviour
     {
         // Taps are ignored while the how-to is moving.
         if (Controller_Howto.Instance.isMoving) { return; }
-        Manager_Sounds.Instance.PlaySE(2);
+        Manager_Sounds.Instance.PlaySE(Manager_Sounds.SE.UI);
         Controller_UserVoiceList.Instance.Popup_Record.SetActive(true);
         // Controller_Recording.Init (which sets its filename) runs only for a file already on disk.
         Controller_Recording.Instance.filename = filename;

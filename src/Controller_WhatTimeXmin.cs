@@ -20,7 +20,7 @@ public class Controller_WhatTimeXmin : MonoBehaviour
         {
             return;
         }
-        Manager_Sounds.Instance.PlaySE(2);
+        Manager_Sounds.Instance.PlaySE(Manager_Sounds.SE.UI);
         SA.Analytics.Google.Manager.Client.SendEventHit("WhatTimeXmin", "button", "Scene_Home", 1, false);
 
         // 自動切り替え中なら解除する

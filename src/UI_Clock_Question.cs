@@ -132,7 +132,7 @@ public class UI_Clock_Question : MonoBehaviour {
 	}
 
 	public void SetQuestionSelect( int TYPE ){
-		Manager_Sounds.Instance.PlaySE(2);
+		Manager_Sounds.Instance.PlaySE(Manager_Sounds.SE.UI);
 		QuestionType = TYPE;
 		// Layer 2 is the level menu for the chosen type.
 		curLayer =2;
@@ -167,7 +167,7 @@ public class UI_Clock_Question : MonoBehaviour {
 
 	public void SetLevelSelect(int LEVEL){
 		Manager.Client.SendEventHit ("Qt:"+QuestionType+"_Lv:"+LEVEL+"_Start", "button", "Scene_Question", 1, false);
-		Manager_Sounds.Instance.PlaySE(2);
+		Manager_Sounds.Instance.PlaySE(Manager_Sounds.SE.UI);
 		// Layer 3 is a running quiz. OnBtnUpLayer and the reset popup branch on this value.
 		curLayer = 3;
 		QuestionLevel = LEVEL;
@@ -221,7 +221,7 @@ public class UI_Clock_Question : MonoBehaviour {
 		Controller_Question_Response.Instance.Close_SignTap ();
 		switch (curLayer) {
 		case 2:
-			Manager_Sounds.Instance.PlaySE(2);
+			Manager_Sounds.Instance.PlaySE(Manager_Sounds.SE.UI);
 
             IconType.SetActive(false);
 
@@ -275,7 +275,7 @@ public class UI_Clock_Question : MonoBehaviour {
 	}
 
 	public void _Open_Popup_CheckResetRecord(){
-		Manager_Sounds.Instance.PlaySE(2);
+		Manager_Sounds.Instance.PlaySE(Manager_Sounds.SE.UI);
 		Open_Popup_CheckResetRecord();
 	}
 	public void _Close_Popup_CheckResetRecord(){
@@ -301,7 +301,7 @@ public class UI_Clock_Question : MonoBehaviour {
 	}
 
 	public void ResetRecord(){
-		Manager_Sounds.Instance.PlaySE(2);
+		Manager_Sounds.Instance.PlaySE(Manager_Sounds.SE.UI);
 		if (curLayer == 1) {
 			
 			Manager.Client.SendEventHit ("Reset record", "button", "Scene_Question", 1, false);
