@@ -100,7 +100,6 @@ public class Controller_Kani_Question2 : MonoBehaviour
 		{
 			this.Speak("START1");
 		}
-		yield break;
 	}
 
 	private void SetQuestionTime()
@@ -139,26 +138,25 @@ public class Controller_Kani_Question2 : MonoBehaviour
 	{
 		Controller_Question_Response.Instance.Close_Response();
 		Controller_Question_Response.Instance.Close_SignTap();
-		string status = this.curStatus;
-		if (status == "START1")
+		if (this.curStatus == "START1")
 		{
 			this.Speak("START2");
 			Manager_Sounds.Instance.PlaySE(6);
 		}
-		else if (status == "START2")
+		else if (this.curStatus == "START2")
 		{
 			this.Speak("QUESTION");
 			Manager_Sounds.Instance.PlaySE(6);
 		}
-		else if (status == "QUESTION")
+		else if (this.curStatus == "QUESTION")
 		{
 			this.Speak("CHECK");
 		}
-		else if (status == "CHECK")
+		else if (this.curStatus == "CHECK")
 		{
 			this.Speak("CHECK");
 		}
-		else if (status == "ANSWER")
+		else if (this.curStatus == "ANSWER")
 		{
 			this.Speak("ANSWER");
 		}
@@ -166,8 +164,7 @@ public class Controller_Kani_Question2 : MonoBehaviour
 
 	private void Speak(string STATUS)
 	{
-		string status = STATUS;
-		switch (status)
+		switch (STATUS)
 		{
 		case "START1":
 			Controller_Question_Response.Instance.Show_SignTap(this.Tap_TARGET, 1f);
@@ -207,14 +204,7 @@ public class Controller_Kani_Question2 : MonoBehaviour
 				this.curQuestion = 0;
 				this.score = 0;
 			}
-			SA.Analytics.Google.Manager.Client.SendEventHit(string.Concat(new object[]
-			{
-				"Qt:2_Lv:",
-				this.level,
-				"_Qn:",
-				this.curQuestion,
-				"_Disp"
-			}), "button", "Scene_Question", 1L, false);
+			SA.Analytics.Google.Manager.Client.SendEventHit("Qt:2_Lv:" + this.level + "_Qn:" + this.curQuestion + "_Disp", "button", "Scene_Question", 1, false);
 			this.setAnim("Idle");
 			if (Manager_Game.Instance.IsDeviceLanguage() == "Japanese")
 			{
@@ -258,37 +248,14 @@ public class Controller_Kani_Question2 : MonoBehaviour
 				clockHour = 12;
 			}
 			this.curQuestion++;
-			Debug.Log(string.Concat(new object[]
-			{
-				"questionType:",
-				this.questionType,
-				", level:",
-				this.level,
-				", curQuestion:",
-				this.curQuestion
-			}));
+			Debug.Log("questionType:" + this.questionType + ", level:" + this.level + ", curQuestion:" + this.curQuestion);
 			Manager_Game.Instance.ScoreRecord[this.questionType - 1, this.level - 1, 1] = this.curQuestion;
 			Manager_Game.Instance.ScoreRecord[this.questionType - 1, this.level - 1, 0] = this.score;
 			if (this.qHour == clockHour && this.qMin == Controller_Question_Clock.Instance.now_m)
 			{
-				SA.Analytics.Google.Manager.Client.SendEventHit(string.Concat(new object[]
-				{
-					"Qt:2_Lv:",
-					this.level,
-					"_Qn:",
-					this.curQuestion,
-					"_Good"
-				}), "button", "Scene_Question", 1L, false);
+				SA.Analytics.Google.Manager.Client.SendEventHit("Qt:2_Lv:" + this.level + "_Qn:" + this.curQuestion + "_Good", "button", "Scene_Question", 1, false);
 				this.score++;
-				Debug.Log(string.Concat(new object[]
-				{
-					"questionType:",
-					this.questionType,
-					", level:",
-					this.level,
-					", score:",
-					this.score
-				}));
+				Debug.Log("questionType:" + this.questionType + ", level:" + this.level + ", score:" + this.score);
 				Manager_Game.Instance.ScoreRecord[this.questionType - 1, this.level - 1, 0] = this.score;
 				this.ScoreBoard.GetComponent<Controller_Score_Question>().SetScore(this.score, this.curQuestion);
 				this.setAnim("Glad");
@@ -335,14 +302,7 @@ public class Controller_Kani_Question2 : MonoBehaviour
 			}
 			else
 			{
-				SA.Analytics.Google.Manager.Client.SendEventHit(string.Concat(new object[]
-				{
-					"Qt:2_Lv:",
-					this.level,
-					"_Qn:",
-					this.curQuestion,
-					"_Bad"
-				}), "button", "Scene_Question", 1L, false);
+				SA.Analytics.Google.Manager.Client.SendEventHit("Qt:2_Lv:" + this.level + "_Qn:" + this.curQuestion + "_Bad", "button", "Scene_Question", 1, false);
 				this.setAnim("Sad");
 				this.curMiss++;
 				this.ScoreBoard.GetComponent<Controller_Score_Question>().SetScore(this.score, this.curQuestion);
@@ -403,28 +363,14 @@ public class Controller_Kani_Question2 : MonoBehaviour
 			break;
 		}
 		case "ANSWER":
-			SA.Analytics.Google.Manager.Client.SendEventHit(string.Concat(new object[]
-			{
-				"Qt:2_Lv:",
-				this.level,
-				"_Qn:",
-				this.curQuestion,
-				"_Hint"
-			}), "button", "Scene_Question", 1L, false);
+			SA.Analytics.Google.Manager.Client.SendEventHit("Qt:2_Lv:" + this.level + "_Qn:" + this.curQuestion + "_Hint", "button", "Scene_Question", 1, false);
 			this.setAnim("Idle");
 			Manager_Sounds.Instance.StopVoice();
 			if (Manager_Game.Instance.IsDeviceLanguage() == "Japanese")
 			{
 				this.text_time.enabled = true;
 				this.text_time_e.enabled = false;
-				this.text_time.text = string.Concat(new object[]
-				{
-					"<color=red>",
-					this.qHour,
-					"じ ",
-					this.qMin,
-					"ふん</color>のヒント\nはりを あわせて\nここをタップ！"
-				});
+				this.text_time.text = "<color=red>" + this.qHour + "じ " + this.qMin + "ふん</color>のヒント\nはりを あわせて\nここをタップ！";
 				Manager_Sounds.Instance.PlayVoice(6);
 			}
 			else
@@ -458,14 +404,7 @@ public class Controller_Kani_Question2 : MonoBehaviour
 		{
 			this.text_time.enabled = true;
 			this.text_time_e.enabled = false;
-			this.text_time.text = string.Concat(new object[]
-			{
-				"<color=red>",
-				this.qHour.ToString(),
-				"じ ",
-				this.qMin.ToString(),
-				"ふん</color>\nはりを あわせたら\nここをタップ！"
-			});
+			this.text_time.text = "<color=red>" + this.qHour + "じ " + this.qMin + "ふん</color>\nはりを あわせたら\nここをタップ！";
 		}
 		else
 		{
@@ -476,14 +415,7 @@ public class Controller_Kani_Question2 : MonoBehaviour
 			{
 				minText = "0" + minText;
 			}
-			this.text_time_e.text = string.Concat(new string[]
-			{
-				"<color=red>",
-				this.qHour.ToString(),
-				":",
-				minText,
-				"</color>\nTap here after\nsetting hands!"
-			});
+			this.text_time_e.text = "<color=red>" + this.qHour + ":" + minText + "</color>\nTap here after\nsetting hands!";
 		}
 	}
 
