@@ -136,15 +136,13 @@ public class Controller_Clock : MonoBehaviour {
     public int getDaySec()
     {
         // Example: 13:05:10 gives 47,110 seconds.
-        int totalSec = now_h * 3600 + now_m * 60 + now_s;
-        return totalSec;
+        return now_h * 3600 + now_m * 60 + now_s;
     }
 
     public int getDayMilSec()
     {
         // Takes milliseconds from the system clock even when the hour and minute were set by hand.
-        int totalSec = now_h * 3600000 + now_m * 60000 + now_s * 1000 + System.DateTime.Now.Millisecond;
-        return totalSec;
+        return now_h * 3600000 + now_m * 60000 + now_s * 1000 + System.DateTime.Now.Millisecond;
     }
 
 }

@@ -160,13 +160,9 @@ public class Controller_Kani_Question3 : MonoBehaviour
             preHour = qHour;
         }
 
-        int now_h = Controller_Question_Clock.Instance.now_h;
-        int now_m = Controller_Question_Clock.Instance.now_m;
-
         // Works in minutes from midnight. For example, 3:10 after 25 gives 190 + 25 = 215, which
         // is 3:35. The same time before 25 gives 165, which is 2:45.
         int q_time = qMin + (qHour * 60);
-        int minus = qMin2;
 
         // Even draws (0, 2, 4, 6, 8) ask for "before" and odd draws ask for "after", so each
         // direction has 5 chances in 10.
@@ -183,11 +179,11 @@ public class Controller_Kani_Question3 : MonoBehaviour
 
         if (isAfter)
         {
-            q_time = q_time + minus;
+            q_time = q_time + qMin2;
         }
         else
         {
-            q_time = q_time - minus;
+            q_time = q_time - qMin2;
         }
 
         // Keeps the total in 0..1439 minutes. A negative total is moved up by one day, and 1440 or

@@ -50,16 +50,14 @@ public class Controller_Question_Clock : MonoBehaviour
     {
         // Seconds since midnight. For example, 10:10:00 gives 36,600. Valid times give 0 to
         // 86,399.
-        int daySec = now_h * 3600 + now_m * 60 + now_s;
-        return daySec;
+        return now_h * 3600 + now_m * 60 + now_s;
     }
     //一日の中の何ミリ秒
     public int getDayMilSec()
     {
         // Hours, minutes and seconds come from the fields, but the milliseconds come from the
         // system clock.
-        int daySec = now_h * 3600000 + now_m * 60000 + now_s * 1000 + System.DateTime.Now.Millisecond;
-        return daySec;
+        return now_h * 3600000 + now_m * 60000 + now_s * 1000 + System.DateTime.Now.Millisecond;
     }
     
 

@@ -129,7 +129,6 @@ public class Controller_Recording : MonoBehaviour
             }
             else
             {
-                DownloadHandlerAudioClip.GetContent(www);
                 currentAsrc.clip = DownloadHandlerAudioClip.GetContent(www);
             } 
         }
