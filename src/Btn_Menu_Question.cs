@@ -56,7 +56,7 @@ public class Btn_Menu_Question : MonoBehaviour
     /// <summary>
     /// This is the child "menu2" text, which is also the only tap target onTap accepts.
     /// </summary>
-    private TextMeshProUGUI menu_0;
+    private TextMeshProUGUI menu_2;
 
     // ボタン
     Button button;
@@ -71,7 +71,7 @@ public class Btn_Menu_Question : MonoBehaviour
 
         image = this.GetComponent<Image>();
         // Needs a child named "menu2" with a TextMeshProUGUI, or Awake throws.
-        menu_0 = this.transform.Find("menu2").GetComponent<TextMeshProUGUI>();
+        menu_2 = this.transform.Find("menu2").GetComponent<TextMeshProUGUI>();
         button = GetComponent<Button>();
     }
 
@@ -80,11 +80,11 @@ public class Btn_Menu_Question : MonoBehaviour
     {
         if (Manager_Game.Instance.IsDeviceLanguage() == "Japanese")
         {
-            menu_0.text = "とけいの\n  もんだい";
+            menu_2.text = "とけいの\n  もんだい";
         }
         else
         {
-            menu_0.text = "Questions\n of time";
+            menu_2.text = "Questions\n of time";
         }
 
         // Taps are refused until Start has run.
@@ -94,7 +94,7 @@ public class Btn_Menu_Question : MonoBehaviour
     public void setGray()
     {
         image.color = new Color(0.3f, 0.3f, 0.3f, 1.0f);
-        menu_0.color = new Color(0.4f, 0.4f, 0.4f, 1.0f);
+        menu_2.color = new Color(0.4f, 0.4f, 0.4f, 1.0f);
         button.interactable = false;
         isActive = false;
     }
@@ -102,7 +102,7 @@ public class Btn_Menu_Question : MonoBehaviour
     public void setActive()
     {
         image.color = new Color(1.0f, 1.0f, 1.0f, 1.0f);
-        menu_0.color = new Color(0.0f, 0.0f, 0.0f, 1.0f);
+        menu_2.color = new Color(0.0f, 0.0f, 0.0f, 1.0f);
         button.interactable = true;
         isActive = true;
     }

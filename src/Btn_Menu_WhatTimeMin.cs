@@ -25,7 +25,7 @@ public class Btn_Menu_WhatTimeMin : MonoBehaviour {
 
     GameObject Menu;
     Image image;
-    TextMeshProUGUI menu_0;
+    TextMeshProUGUI menu_1;
     Button button;
     bool isActive;
     
@@ -46,7 +46,7 @@ public class Btn_Menu_WhatTimeMin : MonoBehaviour {
         // GameObject.Find sees only active objects, so "Menu" must be active when Awake runs.
         Menu = GameObject.Find("Menu");
         image = this.GetComponent<Image>();
-        menu_0 = transform.Find("menu1").GetComponent<TextMeshProUGUI>();
+        menu_1 = transform.Find("menu1").GetComponent<TextMeshProUGUI>();
         button = this.GetComponent<Button>();
     }
 
@@ -54,9 +54,9 @@ public class Btn_Menu_WhatTimeMin : MonoBehaviour {
 
         /* 言語ごとに処理が必要 */
         if( Manager_Game.Instance.IsDeviceLanguage() == "Japanese" ) {
-            menu_0.text = "これって\n  なんじ？";
+            menu_1.text = "これって\n  なんじ？";
         } else {
-            menu_0.text = "What time?";
+            menu_1.text = "What time?";
         }
         // Starts active on every launch, because no stored setting controls this entry.
         isActive = true;
@@ -64,13 +64,13 @@ public class Btn_Menu_WhatTimeMin : MonoBehaviour {
 
     public void setGray() {
         image.color = new Color(0.3f, 0.3f, 0.3f, 1);
-        menu_0.color = new Color(0.4f, 0.4f, 0.4f, 1);
+        menu_1.color = new Color(0.4f, 0.4f, 0.4f, 1);
         button.interactable = false;
         isActive = false;
     }
     public void setActive() {
         image.color = new Color(1, 1, 1, 1);
-        menu_0.color = new Color(0, 0, 0, 1);
+        menu_1.color = new Color(0, 0, 0, 1);
         button.interactable = true;
         isActive = true;
     }

@@ -73,7 +73,7 @@ public class Controller_Background : MonoBehaviour {
     /// Holds the band painted last, so colours are reassigned only when the band changes. It starts
     /// at 10, which matches no band, so the first call always paints.
     /// </summary>
-    int myNum = 10;
+    int curBand = 10;
     [HideInInspector]
     public int[,] bg_period = { { 6, 6, 5, 5, 5, 4, 4, 4, 5, 5, 6, 6, 6 }, { 7, 7, 6, 6, 6, 5, 5, 5, 6, 6, 7, 7, 7 }, { 8, 8, 7, 7, 7, 6, 6, 6, 7, 7, 8, 8, 8 }, { 10, 10, 9, 9, 9, 8, 8, 8, 9, 9, 10, 10, 10 }, { 14, 14, 15, 15, 16, 16, 16, 16, 16, 15, 15, 14, 14 }, { 15, 15, 16, 16, 17, 18, 18, 17, 17, 16,16, 15, 15 }, { 16, 16, 17, 17, 18, 19, 19, 18, 18, 17, 17, 16, 16 }, { 17, 17, 18, 18, 19, 20, 20, 19, 19, 18, 18, 17, 17 } , { 25, 25, 25, 25, 25, 25, 25, 25, 25, 25, 25, 25, 25} };
     public void setBackground()
@@ -88,7 +88,7 @@ public class Controller_Background : MonoBehaviour {
         // an hour can skip a band and fall through to the night branch.
         if (bg_period[0, curMonth] <= now_h && now_h < bg_period[1, curMonth])
         {
-            if (myNum != 0)
+            if (curBand != 0)
             {
                 SimpleBack.GetComponent<Image>().color = new Color(51/255f, 51 / 255f, 204 / 255f, 255/255f);
                 // The gradient top is read back from SimpleBack, so SimpleBack must be assigned
@@ -103,12 +103,12 @@ public class Controller_Background : MonoBehaviour {
 
                 Field1[0].GetComponent<Image>().color = new Color(102f / 255f, 51 / 255f, 255 / 255f, 255 / 255f);
                 Field1[1].GetComponent<Image>().color = new Color(255f / 255f, 204f / 255f, 102 / 255f, 255 / 255f);
-                myNum = 0;
+                curBand = 0;
             }
         }
         else if (bg_period[1, curMonth] <= now_h && now_h < bg_period[2, curMonth])
         {
-            if (myNum != 1)
+            if (curBand != 1)
             {
                 SimpleBack.GetComponent<Image>().color = new Color(255/255f, 156/255f, 6/255f, 255/255f);
                 GradientBack.GetComponent<UiEffect.GradientColor>().colorTop = SimpleBack.GetComponent<Image>().color;
@@ -121,12 +121,12 @@ public class Controller_Background : MonoBehaviour {
 
                 Field1[0].GetComponent<Image>().color = new Color(234f / 255f, 255/255f, 149/255f, 255 / 255f);
                 Field1[1].GetComponent<Image>().color = new Color(189f / 255f, 255f / 255f, 136/255f, 255 / 255f);
-                myNum = 1;
+                curBand = 1;
             }
         }
         else if (bg_period[2, curMonth] <= now_h && now_h < bg_period[3, curMonth])
         {
-            if (myNum != 2)
+            if (curBand != 2)
             {
                 SimpleBack.GetComponent<Image>().color = new Color(102 / 255f, 153 / 255f, 255 / 255f, 255 / 255f);
                 GradientBack.GetComponent<UiEffect.GradientColor>().colorTop = SimpleBack.GetComponent<Image>().color;
@@ -140,12 +140,12 @@ public class Controller_Background : MonoBehaviour {
                 Field1[0].GetComponent<Image>().color = new Color(234 / 255f, 255 / 255f, 149 / 255f, 255 / 255f);
                 Field1[1].GetComponent<Image>().color = new Color(189f / 255f, 255f / 255f, 136 / 255f, 255 / 255f);
 
-                myNum = 2;
+                curBand = 2;
             }
         }
         else if (bg_period[3, curMonth] <= now_h && now_h < bg_period[4, curMonth])
         {
-            if (myNum != 3)
+            if (curBand != 3)
             {
                 SimpleBack.GetComponent<Image>().color = new Color(15 / 255f, 111 / 255f, 254 / 255f, 255 / 255f);
                 GradientBack.GetComponent<UiEffect.GradientColor>().colorTop = SimpleBack.GetComponent<Image>().color;
@@ -158,12 +158,12 @@ public class Controller_Background : MonoBehaviour {
 
                 Field1[0].GetComponent<Image>().color = new Color(204f / 255f, 255 / 255f, 000 / 255f, 255 / 255f);
                 Field1[1].GetComponent<Image>().color = new Color(96 / 255f, 211 / 255f, 1 / 255f, 255 / 255f);
-                myNum = 3;
+                curBand = 3;
             }
         }
         else if (bg_period[4, curMonth] <= now_h && now_h < bg_period[5, curMonth])
         {
-            if (myNum != 4)
+            if (curBand != 4)
             {
                 SimpleBack.GetComponent<Image>().color = new Color(102 / 255f, 204 / 255f, 204 / 255f, 255 / 255f);
                 GradientBack.GetComponent<UiEffect.GradientColor>().colorTop = SimpleBack.GetComponent<Image>().color;
@@ -177,12 +177,12 @@ public class Controller_Background : MonoBehaviour {
                 Field1[0].GetComponent<Image>().color = new Color(204f / 255f, 255 / 255f, 000 / 255f, 255 / 255f);
                 Field1[1].GetComponent<Image>().color = new Color(96 / 255f, 211 / 255f, 1 / 255f, 255 / 255f);
 
-                myNum = 4;
+                curBand = 4;
             }
         }
         else if (bg_period[5, curMonth] <= now_h && now_h < bg_period[6, curMonth])
         {
-            if (myNum != 5)
+            if (curBand != 5)
             {
                 SimpleBack.GetComponent<Image>().color = new Color(255 / 255f, 51 / 255f, 0 / 255f, 255 / 255f);
                 GradientBack.GetComponent<UiEffect.GradientColor>().colorTop = SimpleBack.GetComponent<Image>().color;
@@ -196,12 +196,12 @@ public class Controller_Background : MonoBehaviour {
                 Field1[0].GetComponent<Image>().color = new Color(255f / 255f, 204 / 255f, 000 / 255f, 255 / 255f);
                 Field1[1].GetComponent<Image>().color = new Color(255 / 255f, 102 / 255f, 51 / 255f, 255 / 255f);
 
-                myNum = 5;
+                curBand = 5;
             }
         }
         else if (bg_period[6, curMonth] <= now_h && now_h < bg_period[7, curMonth])
         {
-            if (myNum != 6)
+            if (curBand != 6)
             {
                 SimpleBack.GetComponent<Image>().color = new Color(102 / 255f, 51 / 255f, 204 / 255f, 255 / 255f);
                 GradientBack.GetComponent<UiEffect.GradientColor>().colorTop = SimpleBack.GetComponent<Image>().color;
@@ -215,12 +215,12 @@ public class Controller_Background : MonoBehaviour {
                 Field1[0].GetComponent<Image>().color = new Color(255f / 255f, 51 / 255f, 102 / 255f, 255 / 255f);
                 Field1[1].GetComponent<Image>().color = new Color(255f / 255f, 102 / 255f, 153 / 255f, 255 / 255f);
 
-                myNum = 6;
+                curBand = 6;
             }
         }
         else if (bg_period[7, curMonth] <= now_h && now_h < bg_period[8, curMonth])
         {
-            if (myNum != 7)
+            if (curBand != 7)
             {
                 SimpleBack.GetComponent<Image>().color = new Color(0 / 255f, 0 / 255f, 51 / 255f, 255 / 255f);
                 GradientBack.GetComponent<UiEffect.GradientColor>().colorTop = SimpleBack.GetComponent<Image>().color;
@@ -234,7 +234,7 @@ public class Controller_Background : MonoBehaviour {
                 Field1[0].GetComponent<Image>().color = new Color(51f / 255f, 102f / 255f, 255f / 255f, 255 / 255f);
                 Field1[1].GetComponent<Image>().color = new Color(0f / 255f, 61f / 255f, 204f / 255f, 255 / 255f);
 
-                myNum = 7;
+                curBand = 7;
             }
         }
         else
@@ -242,7 +242,7 @@ public class Controller_Background : MonoBehaviour {
             // Hours before the row 0 start (for example 0 to 5 in column 0) land here. The palette
             // is the same as band 7, but the marker differs. Crossing from band 7 into this branch
             // therefore repaints the same colours once.
-            if (myNum != 9)
+            if (curBand != 9)
             {
                 SimpleBack.GetComponent<Image>().color = new Color(0 / 255f, 0 / 255f, 51 / 255f, 255 / 255f);
                 GradientBack.GetComponent<UiEffect.GradientColor>().colorTop = SimpleBack.GetComponent<Image>().color;
@@ -256,7 +256,7 @@ public class Controller_Background : MonoBehaviour {
                 Field1[0].GetComponent<Image>().color = new Color(51f / 255f, 102f / 255f, 255f / 255f, 255 / 255f);
                 Field1[1].GetComponent<Image>().color = new Color(0f / 255f, 61f / 255f, 204f / 255f, 255 / 255f);
 
-                myNum = 9;
+                curBand = 9;
             }
         }
     }

@@ -78,7 +78,7 @@ public class Controller_Bat : MonoBehaviour {
 
         UnityEngine.UI.Image image = GetComponent<UnityEngine.UI.Image>();
 
-        float tmp_duration;
+        float ratio;
         int second;
 
         if (Controller_Clock.Instance.isClockMode)
@@ -91,29 +91,29 @@ public class Controller_Bat : MonoBehaviour {
 
             // Fraction of the flight done: 0 at startMsec, 1 at endMsec, negative before and above
             // 1 after.
-            tmp_duration = tmp_now_ms / duration;
+            ratio = tmp_now_ms / duration;
         }
         else
         {
             // In set-time mode getDaySec has whole-second precision, so startMsec is truncated to
             // seconds.
-            int now_ms = Controller_Clock.Instance.getDaySec() - Mathf.FloorToInt(startMsec / 1000);
-            second = now_ms;
+            int elapsedSec = Controller_Clock.Instance.getDaySec() - Mathf.FloorToInt(startMsec / 1000);
+            second = elapsedSec;
 
             second = (second < 0) ? second * -1 : second;
 
-            Sprite s = sprites[Mathf.Abs(now_ms) % 2];
+            Sprite s = sprites[Mathf.Abs(elapsedSec) % 2];
             image.sprite = s;
             image.SetNativeSize();
             image.GetComponent<RectTransform>().pivot = new Vector2(s.pivot.x / s.rect.width, s.pivot.y / s.rect.height);
 
-            // now_ms is in seconds here, so multiplying by 1000 brings it back to a fraction of
-            // the millisecond duration.
-            tmp_duration = now_ms / duration * 1000;
+            // elapsedSec is in seconds here, so multiplying by 1000 brings it back to a fraction
+            // of the millisecond duration.
+            ratio = elapsedSec / duration * 1000;
         }
 
         // Example: distance 800 and a fraction of 0.5 place the bat at startX + 400.
-        float tmp_x = startX + distance * tmp_duration;
+        float tmp_x = startX + distance * ratio;
         float tmp_y = startY + upDownY[second % 8];
 
         transform.DOLocalMove(new Vector3(tmp_x, tmp_y, 0), 0, false);

@@ -126,7 +126,7 @@ public class Controller_Bird : MonoBehaviour {
 
         }
 
-        float tmp_duration;
+        float ratio;
         int second;
 
         if (Controller_Clock.Instance.isClockMode)
@@ -136,26 +136,26 @@ public class Controller_Bird : MonoBehaviour {
             int now_ms = System.DateTime.Now.Hour * 3600000 + System.DateTime.Now.Minute * 60000 + System.DateTime.Now.Second * 1000 + System.DateTime.Now.Millisecond;
             int tmp_now_ms = now_ms - startMsec;
 
-            tmp_duration = tmp_now_ms / duration;
+            ratio = tmp_now_ms / duration;
         }
         else
         {
-            int now_ms = Controller_Clock.Instance.getDaySec() - Mathf.FloorToInt(startMsec / 1000);
+            int elapsedSec = Controller_Clock.Instance.getDaySec() - Mathf.FloorToInt(startMsec / 1000);
             // Made non-negative so the bob index stays within range before the start time.
-            second = (now_ms < 0) ? now_ms * -1 : now_ms;
+            second = (elapsedSec < 0) ? elapsedSec * -1 : elapsedSec;
 
 
             // In set-time mode the frame advances once per simulated second, not on the 0.2 s
             // loop.
-            Sprite s = sprites[Mathf.Abs(now_ms) % 4];
+            Sprite s = sprites[Mathf.Abs(elapsedSec) % 4];
             image.sprite = s;
             image.SetNativeSize();
             image.GetComponent<RectTransform>().pivot = new Vector2(s.pivot.x / s.rect.width, s.pivot.y / s.rect.height);
 
-            tmp_duration = now_ms / duration*1000f;
+            ratio = elapsedSec / duration*1000f;
         }
 
-        float tmp_x = startX + distance * tmp_duration;
+        float tmp_x = startX + distance * ratio;
         // The bob follows the clock second, so one cycle lasts 20 seconds.
         float tmp_y = startY + upDownY[ second % 20];
 

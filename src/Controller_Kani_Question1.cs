@@ -220,8 +220,8 @@ public class Controller_Kani_Question1 : MonoBehaviour
 				}else{
 					// English times need two-digit minutes. For example, 7 becomes "07", which
 					// gives "3:07". The Japanese text uses the bare number.
-					string Ten = (MinList[i] < 10) ? "0" + MinList[i] : "" + MinList[i];
-					AnswerTexts[i] = HourList[i] + ":" + Ten;
+					string minText = (MinList[i] < 10) ? "0" + MinList[i] : "" + MinList[i];
+					AnswerTexts[i] = HourList[i] + ":" + minText;
 				}
 			}
         }
