@@ -73,9 +73,6 @@ public class Controller_Bat : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
-        int month = Controller_Clock.Instance.curMonth;
-        int now_h = Controller_Clock.Instance.now_h;
-
         UnityEngine.UI.Image image = GetComponent<UnityEngine.UI.Image>();
 
         float ratio;

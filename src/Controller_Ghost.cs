@@ -48,11 +48,6 @@ public class Controller_Ghost : MonoBehaviour
 
 	void Update()
 	{
-		int curMonth = Controller_Clock.Instance.curMonth;
-		int now_h = Controller_Clock.Instance.now_h;
-
-		Image image = GetComponent<Image>();
-
 		float ratio;
 		int startGap;
 		//一定時間ごとの処理

@@ -49,11 +49,6 @@ public class Controller_Pumpkin : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        int tmpCurMonth = Controller_Clock.Instance.curMonth; //月を取得
-        int tmpCurHour = Controller_Clock.Instance.now_h;
-
-        Image image_ = GetComponent<Image>();
-
         //位置を設定。
         float perTime;
         int second;
