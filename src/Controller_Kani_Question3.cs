@@ -138,8 +138,7 @@ public class Controller_Kani_Question3 : MonoBehaviour
         {
             qHour = Random.Range(1, 13);
             // Normal level asks from 10, 20, 30, 40 or 50 minutes past the hour.
-            int num = Random.Range(1, 6); //1~5
-            qMin = num * 10;
+            qMin = Random.Range(1, 6) * 10; //1~5
             qMin2 = Random.Range(1, 60);
         }
         else if (level == 3) //hard

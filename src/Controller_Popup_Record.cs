@@ -76,8 +76,6 @@ public class Controller_Popup_Record : MonoBehaviour
     /// </summary>
     public void Init(int NUM, string FILENAME)
     {
-        string filename = FILENAME;
-
         if (Manager_Game.Instance.IsDeviceLanguage() == "Japanese")
         {
             Txt_Seconds.text = "ろくおん\nのこりじかん";
@@ -95,9 +93,9 @@ public class Controller_Popup_Record : MonoBehaviour
 
         // A clip is loaded only when the wav is already on disk. Otherwise the play button shows
         // the "no file" sprite.
-        if (File.Exists(Application.persistentDataPath + "/" + filename + ".wav"))
+        if (File.Exists(Application.persistentDataPath + "/" + FILENAME + ".wav"))
         {
-            Controller_Recording.Instance.Init(filename);
+            Controller_Recording.Instance.Init(FILENAME);
             image_BtnPlay.sprite = pPlay_Play;
         }
         else

@@ -82,10 +82,10 @@ public class Controller_Recording : MonoBehaviour
         if (isRecording)
         {
             MicTime += Time.deltaTime;
-            var str = MicTime % 60;
+            var sec = MicTime % 60;
             // The bar drains from 100 to 0 over maxRecSec. For example, after 1.5 s: 100 -
             // 1.5/3*100 = 50. The % 60 has no effect under 60 s.
-            HealthBarSheartsSlider.Instance.currentHp = 100f - (str / maxRecSec) * 100;
+            HealthBarSheartsSlider.Instance.currentHp = 100f - (sec / maxRecSec) * 100;
 
             // Past the limit, and once the how-to is still (MicStartStop ignores it while moving),
             // MicStartStop stops and saves, then the bar and timer are reset.
